@@ -1,0 +1,111 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// One deck style; every style lives in the scene and each one that does not match CARDS_TYPE
+/// destroys itself in Awake.
+/// </summary>
+[Serializable]
+public class tripeaksgame : MonoBehaviour
+{
+    public Texture2D[] cards;
+
+    public Texture2D backText;
+
+    public string cardsType = "PINUP";
+
+    [HideInInspector]
+    public int[] shuffledCards;
+
+    public bool hidden;
+
+    public float moveSpeed;
+
+    public UnityScript.Lang.Array spareCards;
+
+    [HideInInspector]
+    public tripeaksspare spareScript;
+
+    [HideInInspector]
+    public tripeaksextra extraScript;
+
+    public virtual void Awake()
+    {
+        if (PlayerPrefs.GetString("CARDS_TYPE") == cardsType)
+        {
+            spareScript = GameObject.Find("tspare").GetComponent<tripeaksspare>();
+            extraScript = GameObject.Find("textra").GetComponent<tripeaksextra>();
+        }
+        else
+        {
+            UnityEngine.Object.Destroy(gameObject);
+        }
+    }
+
+    public virtual void Start()
+    {
+        if (PlayerPrefs.GetString("CARDS_TYPE") == cardsType)
+        {
+            Shuffle();
+            SetCards();
+        }
+    }
+
+    /// <summary>
+    /// Fills shuffledCards[1..52] with distinct values 1..52 by redrawing any repeat; index 0 is
+    /// never written, so the array needs at least 53 slots.
+    /// </summary>
+    public virtual void Shuffle()
+    {
+        bool _shuffle = false;
+        int _i = 0;
+        int _c = 1;
+        for (; _c <= 52; _c++)
+        {
+            _shuffle = false;
+            while (!_shuffle)
+            {
+                _shuffle = true;
+                _i = UnityEngine.Random.Range(1, 53);
+                for (int _s = 1; _s < shuffledCards.Length; _s++)
+                    if (shuffledCards[_s] == _i)
+                        _shuffle = false;
+            }
+            shuffledCards[_c] = _i;
+        }
+        spareCards = new UnityScript.Lang.Array();
+        tripeakscard[] _cards = (tripeakscard[])UnityEngine.Object.FindObjectsOfType(typeof(tripeakscard));
+        foreach (tripeakscard _Rc in _cards)
+            _Rc.gameObject.GetComponent<tripeakscard>().SetProp(backText, hidden, moveSpeed);
+
+        // The first N shuffled values go to the N board cards and values N+1..52 form the draw
+        // pile, e.g. 28 board cards leave 24 spare cards.
+        int cardsUsed = 0;
+        cardsUsed = _cards.Length;
+        _c = 1 + cardsUsed;
+        for (; _c <= 52; _c++)
+            spareCards.Push(shuffledCards[_c]);
+
+        Debug.Log("[tripeaksGeme] [Shuffle] spareCards len :" + cardsUsed);
+        extraScript.spareCards = spareCards;
+        extraScript.cardsLeft = spareCards.length;
+        // Deals the first spare card straight away, leaving one fewer in the pile.
+        extraScript.SetSpareCard();
+    }
+
+    /// <summary>
+    /// _c is bumped before use so board cards get shuffledCards[1..N], matching the range Shuffle
+    /// kept off the pile.
+    /// </summary>
+    public virtual void SetCards()
+    {
+        tripeakscard[] _cards = (tripeakscard[])UnityEngine.Object.FindObjectsOfType(typeof(tripeakscard));
+        int _c = 0;
+        foreach (tripeakscard _Rc in _cards)
+        {
+            _c++;
+            _Rc.gameObject.GetComponent<tripeakscard>().SetCard(shuffledCards[_c]);
+        }
+    }
+}
