@@ -19,8 +19,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
         public Transform transform => collider.transform;
     }
 
@@ -52,7 +50,7 @@ namespace UnityEngine
                 }
                 if (inside || near > far || near > distance) continue;
                 distance = near;
-                hit = new RaycastHit { collider = box, point = origin + dir * near, distance = near };
+                hit = new RaycastHit { collider = box };
             }
             return hit.collider != null;
         }
