@@ -203,7 +203,7 @@ public static class Scenes
         var countdown = Face("Countdown", 0, 0, 2).AddComponent<CountdownMethods>();
         countdown.countdownTextures = Texs("countdown", 4);
         var shooter = Go("Shooter").AddComponent<Animation>();
-        shooter["animShooter"].time = 0;
+        shooter["animShooter"].time = 0; // its one clip, which Play() starts
         countdown.shooterAnimation = shooter;
     }
 

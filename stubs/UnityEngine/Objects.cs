@@ -102,6 +102,7 @@ namespace UnityEngine
         {
             active = state;
             foreach (var k in transform.kids) k.gameObject.SetActiveRecursively(state);
+            if (state && !Engine.loading) Engine.Wake(this);
         }
 
         /// <summary>Calls the named method, with or without one argument, on each script of the object.</summary>
@@ -263,7 +264,6 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             if (Input.down && Camera.main && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out var hit))
                 hit.collider.gameObject.SendMessage("OnMouseDown");
-            foreach (var g in Live()) Wake(g);
             Each(b => { if (!b.started) { b.started = true; Call(b, "Start"); } });
             Each(b => Call(b, "Update"));
             foreach (var r in routines.ToArray())
