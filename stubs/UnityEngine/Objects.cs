@@ -100,23 +100,20 @@ namespace UnityEngine
 
         public void SetActiveRecursively(bool state)
         {
-            active = state;
-            foreach (var k in transform.kids) k.gameObject.SetActiveRecursively(state);
+            SetActive(state);
             if (state && !Engine.loading) Engine.Wake(this);
+        }
+
+        void SetActive(bool state)
+        {
+            active = state;
+            foreach (var k in transform.kids) k.gameObject.SetActive(state);
         }
 
         /// <summary>Calls the named method, with or without one argument, on each script of the object.</summary>
         public void SendMessage(string method, object value = null)
         {
-            foreach (var c in comps.OfType<MonoBehaviour>().ToArray())
-            {
-                var m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static)
-                    .FirstOrDefault(i => i.Name == method && i.GetParameters().Length == (value == null ? 0 : 1));
-                if (m == null || c.destroyed) continue;
-                var p = m.GetParameters();
-                var result = m.Invoke(c, p.Length == 0 ? null : new[] { p[0].ParameterType.IsPrimitive ? Convert.ChangeType(value, p[0].ParameterType) : value });
-                if (result is IEnumerator e) c.StartCoroutine(e);
-            }
+            foreach (var c in comps.OfType<MonoBehaviour>().ToArray()) Engine.Call(c, method, value);
         }
 
         public static GameObject Find(string name) => Engine.Live().FirstOrDefault(g => g.name == name);
@@ -235,11 +232,16 @@ namespace UnityEngine
             foreach (var k in g.transform.kids.ToArray()) Wake(k.gameObject);
         }
 
-        static void Call(MonoBehaviour b, string method)
+        /// <summary>Calls the script's method of that name, with or without one argument; a coroutine it returns is started.</summary>
+        internal static void Call(MonoBehaviour b, string method, object value = null)
         {
             if (!b || !b.gameObject.active) return;
-            var m = b.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null);
-            if (m?.Invoke(b, null) is IEnumerator e) b.StartCoroutine(e);
+            var m = b.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static)
+                .FirstOrDefault(i => i.Name == method && i.GetParameters().Length == (value == null ? 0 : 1));
+            if (m == null) return;
+            var p = m.GetParameters();
+            var result = m.Invoke(b, p.Length == 0 ? null : new[] { p[0].ParameterType.IsPrimitive ? Convert.ChangeType(value, p[0].ParameterType) : value });
+            if (result is IEnumerator e) b.StartCoroutine(e);
         }
 
         static void Each(Action<MonoBehaviour> act)
