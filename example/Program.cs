@@ -11,6 +11,9 @@ public static class Host
     /// <summary>The screen point of an object, through the camera it is clicked with.</summary>
     public static Vector3 At(GameObject g) => Scenes.clickCamera.WorldToScreenPoint(g.transform.position);
 
+    /// <summary>The screen point of a GUI rectangle's centre (GUI y runs down from the top, the mouse's up).</summary>
+    public static Vector3 At(Rect r) => new Vector3(r.x + r.width / 2, Screen.height - r.y - r.height / 2, 0);
+
     /// <summary>The mouse goes down at the point, stays down for the seconds given, then goes up.</summary>
     public static void Hold(float x, float y, float seconds = 0)
     {
@@ -57,7 +60,10 @@ public static class Host
             if (line != "") s.AppendLine($"{g.name} at {p.x:F0} {p.y:F0}:{line}");
         }
         foreach (var d in GUI.drawn)
-            s.AppendLine($"gui {d.kind} {d.style}{d.text} at {d.rect.x + d.rect.width / 2:F0} {Screen.height - d.rect.y - d.rect.height / 2:F0}");
+        {
+            var p = At(d.rect);
+            s.AppendLine($"gui {d.kind} {d.style}{d.text} at {p.x:F0} {p.y:F0}");
+        }
         return s.ToString();
     }
 

@@ -32,7 +32,7 @@ static class Game
 
     public static void ClickGui(string style)
     {
-        var r = GUI.drawn.Single(d => d.style == style).rect;
-        Host.Hold(r.x + r.width / 2, Screen.height - r.y - r.height / 2);
+        var p = Host.At(GUI.drawn.Single(d => d.style == style).rect);
+        Host.Hold(p.x, p.y);
     }
 }
