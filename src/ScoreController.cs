@@ -25,7 +25,7 @@ public class ScoreController : MonoBehaviour
 		
 		//set the gained score
 		
-		int totalGained = amount * scoreMultiplier;
+		int totalGained = (scoreMultiplier!=0) ? amount * scoreMultiplier : amount;
 		
 		gainedScoreText.text = "+" + totalGained.ToString() + " ( x" + scoreMultiplier.ToString() + " )";
 		

@@ -330,9 +330,9 @@ public class tripeaksextra : MonoBehaviour
         if (gameWon)
         {
             int nextlevel = 0;
-            // Stores the current scene index as the highest level done each GUI frame while the
-            // win screen is showing.
-            PlayerPrefs.SetInt("levelMAXDone", Application.loadedLevel);
+            // Raises the highest level done to this level while the win screen is showing.
+            if (_postScore.currentLevel > PlayerPrefs.GetInt("levelMAXDone"))
+                PlayerPrefs.SetInt("levelMAXDone", _postScore.currentLevel);
             GUI.Label(new Rect(317, 260, 400, 89), string.Empty, "clear");
             // After the last level (totaleLivelli) the next level wraps back to 1.
             if (_postScore.currentLevel == PlayerPrefs.GetInt("totaleLivelli"))

@@ -180,6 +180,7 @@ public class CardGameTests
         var bonus = Points.timeBunusStartAt;
         Assert.Equal(12 + (int)Math.Round(bonus), Points.TotalPoints);
         Assert.True(GameObject.Find("winPanel"));
+        Assert.Equal(2, PlayerPrefs.GetInt("levelMAXDone"));
         Assert.Equal(new[] { "sound", "clear", "nextlevel", "mainmenu" }, Game.Gui().Select(s => s == "soundoff" ? "sound" : s));
         Engine.Run(1);
         Assert.Equal(bonus, Points.timeBunusStartAt);
@@ -195,6 +196,7 @@ public class CardGameTests
         Assert.Equal(1, PlayerPrefs.GetInt("levelToStart"));
 
         ClearBoard();
+        Assert.Equal(3, PlayerPrefs.GetInt("levelMAXDone"));
         Game.ClickGui("mainmenu");
         Assert.Equal("MainMenu", Application.loadedLevelName);
     }
