@@ -11,19 +11,15 @@ public class mainmenu : MonoBehaviour
 	
 	public GameObject cardPrefab;
 	
-	public float minTime = 0
-		;
+	public float minTime = 0;
 	
-	public float maxTime = 0
-		;
+	public float maxTime = 0;
 	
 	[HideInInspector]
-	public float counter = 0
-		;
+	public float counter = 0;
 	
 	[HideInInspector]
-	public float tLimit = 0
-		;
+	public float tLimit = 0;
 	
 	public virtual void Start () {
 		tLimit = Random.Range(minTime, maxTime);
@@ -47,11 +43,9 @@ public class mainmenu : MonoBehaviour
 	
 	public virtual void CreateCard () {
 		GameObject item = null;
-		float x = 0
-			;
+		float x = 0;
 		
-		int num = 0
-			;
+		int num = 0;
 		
         x = Random.Range(-4.8f,4.8f);
 		item = (GameObject) Instantiate(cardPrefab, new Vector3( x , .4f , 3 ), Quaternion.identity);

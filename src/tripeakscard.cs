@@ -6,12 +6,10 @@ public class tripeakscard : MonoBehaviour
 	[HideInInspector]
 	public bool free = false;
 
-	public int level = 0
-		;
+	public int level = 0;
 		
 	[HideInInspector]
-	public int cardValue = 0
-		;
+	public int cardValue = 0;
 		
 	public UnityScript.Lang.Array names;
 	
@@ -43,11 +41,9 @@ public class tripeakscard : MonoBehaviour
 	public Vector3 endPosition = new Vector3();
 	
 	[HideInInspector]
-	public float counter = 0
-		;
+	public float counter = 0;
 		
-	public float moveSpeed = 0
-		;
+	public float moveSpeed = 0;
 
 	public BBPointController _pointController = null;
 
@@ -109,8 +105,7 @@ public class tripeakscard : MonoBehaviour
 		
 		if (free && !moving && extraScript.click) {
 			
-			int sCard = 0
-				;
+			int sCard = 0;
 			
 			sCard = spareScript.cardValue;
 			
@@ -269,8 +264,7 @@ public class tripeakscard : MonoBehaviour
 	public virtual void IsFree () {
 		GameObject localHit = null;
 		
-		int num = 0
-			;
+		int num = 0;
 		
 		num = names.length;
 		
