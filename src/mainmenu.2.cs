@@ -42,23 +42,15 @@ public class mainmenu : MonoBehaviour
 	}
 	
 	public virtual void CreateCard () {
-		GameObject item = null;
-		float x = 0;
-		
-		int num = 0;
-		
-        x = Random.Range(-4.8f,4.8f);
-		item = (GameObject) Instantiate(cardPrefab, new Vector3( x , .4f , 3 ), Quaternion.identity);
+		float x = Random.Range(-4.8f,4.8f);
+		GameObject item = (GameObject) Instantiate(cardPrefab, new Vector3( x , .4f , 3 ), Quaternion.identity);
         
-        float r;
-        float rs;
-		
 		// The int overload excludes its upper bound, giving 1 to 52, so cards needs at least 53
 		// entries.
-		num = Random.Range(1,53);
+		int num = Random.Range(1,53);
 		// Int Range gives 1 or 2, used as the fall speed.
-		r = Random.Range(1,3);
-		rs =  Random.Range(20f,80f);
+		float r = Random.Range(1,3);
+		float rs =  Random.Range(20f,80f);
 		item.GetComponent<empty>().SetCard(num, r, rs);
 		
 		tLimit = Random.Range(minTime, maxTime);

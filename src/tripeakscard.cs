@@ -58,11 +58,9 @@ public class tripeakscard : MonoBehaviour
 		
 		mats = renderer.materials;
 		
-		string objName = null;
-		
 		// A random name is used so covering cards can later be found by name; two cards can still
 		// draw the same name.
-		objName = "card" + Random.Range(0,100000000);
+		string objName = "card" + Random.Range(0,100000000);
 		
 		gameObject.name = objName;
 		
@@ -105,9 +103,7 @@ public class tripeakscard : MonoBehaviour
 		
 		if (free && !moving && extraScript.click) {
 			
-			int sCard = 0;
-			
-			sCard = spareScript.cardValue;
+			int sCard = spareScript.cardValue;
 			
 			Debug.Log("tripeakscard -> OnMouseDown spare.svalue = " + sCard + " cardValue : " + cardValue);
 			// Ranks 1 and 13 wrap around, so the plain one-above-or-below test is skipped for them
@@ -248,9 +244,8 @@ public class tripeakscard : MonoBehaviour
 		else if(PlayerPrefs.GetString("CARDS_TYPE")=="PINUP") 
 			cardTex = GameObject.FindGameObjectWithTag("cardTypePINUP").GetComponent<tripeaksgame>().cards[a];
 			
-		int n = 0;
 		//cardValue is not used with an array, so instead we transform the array number into the card number, by making the number below 13
-		n = a % 13;
+		int n = a % 13;
 		
 		if (n == 0) cardValue = 13; else cardValue = n;
 	}
@@ -262,14 +257,10 @@ public class tripeakscard : MonoBehaviour
 	}
 	
 	public virtual void IsFree () {
-		GameObject localHit = null;
-		
-		int num = 0;
-		
-		num = names.length;
+		int num = names.length;
 		
 		for (int i = 0; i<names.length; i ++) {
-			localHit = GameObject.Find((string) names[i]);
+			GameObject localHit = GameObject.Find((string) names[i]);
 			// Each covering card that no longer exists lowers the count; the card is free once
 			// none remain, including when nothing covered it.
 			if (localHit==null) {

@@ -125,8 +125,7 @@ public class tripeaksextra : MonoBehaviour
 
         _pointController.gameOver = true;
 
-        GameObject[] _cards = null;
-        _cards = GameObject.FindGameObjectsWithTag("card");
+        GameObject[] _cards = GameObject.FindGameObjectsWithTag("card");
 
         foreach (GameObject _Rc in _cards)
             Destroy(_Rc);
@@ -139,7 +138,6 @@ public class tripeaksextra : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        bool @return = true;
         if (gameWon || gameFailed)
         {
             return;
@@ -165,8 +163,7 @@ public class tripeaksextra : MonoBehaviour
 
             _pointController.gameOver = true;
 
-            GameObject[] _cards_ = null;
-            _cards_ = GameObject.FindGameObjectsWithTag("card");
+            GameObject[] _cards_ = GameObject.FindGameObjectsWithTag("card");
 
             foreach (GameObject _Rc in _cards_)
                 Destroy(_Rc);
@@ -179,22 +176,17 @@ public class tripeaksextra : MonoBehaviour
             // player can still draw.
             if (cardsLeft == 0)
             {
-                int spareValue = 0;
-                bool iff = false;
+                int spareValue = spareScript.cardValue;
                 bool elsee = false;
-                spareValue = spareScript.cardValue;
-                tripeakscard[] var_cards = _cards;
 
                 // Only free cards count; one free card one rank away from the spare card is enough
                 // to keep the game going.
-                foreach (tripeakscard _Rc in var_cards)
+                foreach (tripeakscard _Rc in _cards)
                 {
                     if (_Rc.gameObject.GetComponent<tripeakscard>().free)
                     {
-                        int cardValue = 0;
-                        cardValue = _Rc.gameObject.GetComponent<tripeakscard>().cardValue;
-                        iff = this.IsFailed(spareValue, cardValue);
-                        if (iff == @return) elsee = true;
+                        int cardValue = _Rc.gameObject.GetComponent<tripeakscard>().cardValue;
+                        if (IsFailed(spareValue, cardValue)) elsee = true;
                     }
                 }
 

@@ -81,8 +81,7 @@ public class tripeaksgame : MonoBehaviour
 
         // The first N shuffled values go to the N board cards and values N+1..52 form the draw
         // pile, e.g. 28 board cards leave 24 spare cards.
-        int cardsUsed = 0;
-        cardsUsed = _cards.Length;
+        int cardsUsed = _cards.Length;
         _c = 1 + cardsUsed;
         for (; _c <= 52; _c++)
             spareCards.Push(shuffledCards[_c]);

@@ -32,9 +32,8 @@ public class tripeaksspare : MonoBehaviour
         if (PlayerPrefs.GetString("CARDS_TYPE") == "PINUP")
             mats[1].mainTexture = GameObject.FindGameObjectWithTag("cardTypePINUP").GetComponent<tripeaksgame>().cards[a];
 
-        int _c = 0;
         // Rank is a mod 13 with 0 mapped to king, e.g. 26 gives 13 and 27 gives 1.
-        _c = a % 13;
+        int _c = a % 13;
         if (_c == 0)
         {
             cardValue = 13;
