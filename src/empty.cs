@@ -19,13 +19,12 @@ public class empty : MonoBehaviour
 	public virtual void Awake () {
 		mats = renderer.materials;
 		
-		// The random value is placed in y, not z, so falling cards sit at heights between 0 and
-		// 0.5.
-		float randomZ = Random.Range(0,.5f);
+		// Falling cards sit at random heights between 0 and 0.5.
+		float randomY = Random.Range(0,.5f);
       
-    	Vector3 x = transform.position; 
-    	x.y = randomZ; 
-   		transform.position = x;
+    	Vector3 position = transform.position; 
+    	position.y = randomY; 
+   		transform.position = position;
 	}
 	
 	public virtual void Start () {
@@ -47,12 +46,12 @@ public class empty : MonoBehaviour
 		if (this.transform.position.z < -7) Destroy(gameObject);
 	}
 	
-	public virtual void SetCard (int a, float b, float c) {
+	public virtual void SetCard (int cardIndex, float speed, float spin) {
 		// Requires an object named "mainmenu" carrying mainmenu; the card index addresses its
 		// cards array.
-		mats[1].mainTexture = GameObject.Find("mainmenu").GetComponent<mainmenu>().cards[a];
-		fallSpeed = b;
-		rotationSpeed = c;
+		mats[1].mainTexture = GameObject.Find("mainmenu").GetComponent<mainmenu>().cards[cardIndex];
+		fallSpeed = speed;
+		rotationSpeed = spin;
 	}
 	
 	public virtual void Main () {

@@ -49,9 +49,9 @@ public class mainmenu : MonoBehaviour
 		// entries.
 		int num = Random.Range(1,53);
 		// Int Range gives 1 or 2, used as the fall speed.
-		float r = Random.Range(1,3);
-		float rs =  Random.Range(20f,80f);
-		item.GetComponent<empty>().SetCard(num, r, rs);
+		float speed = Random.Range(1,3);
+		float spin =  Random.Range(20f,80f);
+		item.GetComponent<empty>().SetCard(num, speed, spin);
 		
 		tLimit = Random.Range(minTime, maxTime);
 		counter = 0;

@@ -50,11 +50,11 @@ public class tripeakscard : MonoBehaviour
 	public AudioSource cardSound = null;
 	
 	public virtual void Awake () {
-    	Vector3 x = transform.position; 
+    	Vector3 position = transform.position; 
     	// Each level is raised 0.05 above the one below so upward rays from lower cards reach the
     	// cards covering them.
-    	x.y = 0.0f + 0.05f * level; 
-   		transform.position = x;
+    	position.y = 0.0f + 0.05f * level; 
+   		transform.position = position;
 		
 		mats = renderer.materials;
 		
@@ -186,7 +186,7 @@ public class tripeakscard : MonoBehaviour
 		    extraScript.vinto();
 	}
 	
-	public virtual void MoveCard (Vector3 a, Vector3 b) {
+	public virtual void MoveCard (Vector3 from, Vector3 to) {
 		// Counter runs from 0 to 1 at moveSpeed per second, so a speed of 2 completes the move in
 		// half a second.
 		if (counter < 1) {
@@ -235,35 +235,35 @@ public class tripeakscard : MonoBehaviour
 		}
 	}
 	
-	public virtual void SetCard (int a) {
+	public virtual void SetCard (int cardIndex) {
 	
 		if(PlayerPrefs.GetString("CARDS_TYPE")=="BELLE") 
-			cardTex = GameObject.FindGameObjectWithTag("cardTypeBELLE").GetComponent<tripeaksgame>().cards[a];
+			cardTex = GameObject.FindGameObjectWithTag("cardTypeBELLE").GetComponent<tripeaksgame>().cards[cardIndex];
 		else if(PlayerPrefs.GetString("CARDS_TYPE")=="DEFAULT") 
-			cardTex = GameObject.FindGameObjectWithTag("cardTypeDEFAULT").GetComponent<tripeaksgame>().cards[a];
+			cardTex = GameObject.FindGameObjectWithTag("cardTypeDEFAULT").GetComponent<tripeaksgame>().cards[cardIndex];
 		else if(PlayerPrefs.GetString("CARDS_TYPE")=="PINUP") 
-			cardTex = GameObject.FindGameObjectWithTag("cardTypePINUP").GetComponent<tripeaksgame>().cards[a];
+			cardTex = GameObject.FindGameObjectWithTag("cardTypePINUP").GetComponent<tripeaksgame>().cards[cardIndex];
 			
 		//cardValue is not used with an array, so instead we transform the array number into the card number, by making the number below 13
-		int n = a % 13;
+		int n = cardIndex % 13;
 		
 		if (n == 0) cardValue = 13; else cardValue = n;
 	}
 	
-	public virtual void SetProp (Texture2D b, bool c, float d) {
-		hiddenTex = b;
-		hidden = c;
-		moveSpeed = d;
+	public virtual void SetProp (Texture2D backTex, bool isHidden, float speed) {
+		hiddenTex = backTex;
+		hidden = isHidden;
+		moveSpeed = speed;
 	}
 	
 	public virtual void IsFree () {
 		int num = names.length;
 		
 		for (int i = 0; i<names.length; i ++) {
-			GameObject localHit = GameObject.Find((string) names[i]);
+			GameObject coveringCard = GameObject.Find((string) names[i]);
 			// Each covering card that no longer exists lowers the count; the card is free once
 			// none remain, including when nothing covered it.
-			if (localHit==null) {
+			if (coveringCard==null) {
 				num --;
 				continue;
 			}

@@ -127,8 +127,8 @@ public class tripeaksextra : MonoBehaviour
 
         GameObject[] _cards = GameObject.FindGameObjectsWithTag("card");
 
-        foreach (GameObject _Rc in _cards)
-            Destroy(_Rc);
+        foreach (GameObject card in _cards)
+            Destroy(card);
         pinUpVincita.SetActiveRecursively(true);
     }
 
@@ -163,10 +163,10 @@ public class tripeaksextra : MonoBehaviour
 
             _pointController.gameOver = true;
 
-            GameObject[] _cards_ = GameObject.FindGameObjectsWithTag("card");
+            GameObject[] cardObjects = GameObject.FindGameObjectsWithTag("card");
 
-            foreach (GameObject _Rc in _cards_)
-                Destroy(_Rc);
+            foreach (GameObject card in cardObjects)
+                Destroy(card);
             pinUpVincita.SetActiveRecursively(true);
         }
 
@@ -177,22 +177,22 @@ public class tripeaksextra : MonoBehaviour
             if (cardsLeft == 0)
             {
                 int spareValue = spareScript.cardValue;
-                bool elsee = false;
+                bool canPlay = false;
 
                 // Only free cards count; one free card one rank away from the spare card is enough
                 // to keep the game going.
-                foreach (tripeakscard _Rc in _cards)
+                foreach (tripeakscard card in _cards)
                 {
-                    if (_Rc.gameObject.GetComponent<tripeakscard>().free)
+                    if (card.gameObject.GetComponent<tripeakscard>().free)
                     {
-                        int cardValue = _Rc.gameObject.GetComponent<tripeakscard>().cardValue;
-                        if (IsFailed(spareValue, cardValue)) elsee = true;
+                        int cardValue = card.gameObject.GetComponent<tripeakscard>().cardValue;
+                        if (IsPlayable(spareValue, cardValue)) canPlay = true;
                     }
                 }
 
                 // With no free card playable the level is lost, and the point controller stops
                 // scoring.
-                if (!elsee)
+                if (!canPlay)
                 {
                     gameFailed = true;
                     _pointController.gameOver = true;
@@ -236,23 +236,24 @@ public class tripeaksextra : MonoBehaviour
     }
 
     /// <summary>
-    /// True when b is one rank above or below a, wrapping so that ace (1) and king (13) are
-    /// neighbours, e.g. (1, 13) and (13, 12) are true. Values outside 1..13 are always false.
+    /// True when cardValue is one rank above or below spareValue, wrapping so that ace (1) and king
+    /// (13) are neighbours, e.g. (1, 13) and (13, 12) are true. Values outside 1..13 are always
+    /// false.
     /// </summary>
-    public virtual bool IsFailed(int a, int b)
+    public virtual bool IsPlayable(int spareValue, int cardValue)
     {
-        if (a == 1)
+        if (spareValue == 1)
         {
-            if (b == 13 || b == 2)
+            if (cardValue == 13 || cardValue == 2)
             {
                 return true;
             }
         }
 
         else
-            if (a == 13)
+            if (spareValue == 13)
             {
-                if (b == 12 || b == 1)
+                if (cardValue == 12 || cardValue == 1)
                 {
                     return true;
                 }
@@ -260,9 +261,9 @@ public class tripeaksextra : MonoBehaviour
 
 
             else
-                if (a > 1 && a < 13)
+                if (spareValue > 1 && spareValue < 13)
                 {
-                    if (b == (a + 1) || b == (a - 1))
+                    if (cardValue == (spareValue + 1) || cardValue == (spareValue - 1))
                     {
                         return true;
                     }

@@ -58,26 +58,26 @@ public class tripeaksgame : MonoBehaviour
     /// </summary>
     public virtual void Shuffle()
     {
-        bool _shuffle = false;
-        int _i = 0;
+        bool unique = false;
+        int drawn = 0;
         int _c = 1;
         for (; _c <= 52; _c++)
         {
-            _shuffle = false;
-            while (!_shuffle)
+            unique = false;
+            while (!unique)
             {
-                _shuffle = true;
-                _i = UnityEngine.Random.Range(1, 53);
+                unique = true;
+                drawn = UnityEngine.Random.Range(1, 53);
                 for (int _s = 1; _s < shuffledCards.Length; _s++)
-                    if (shuffledCards[_s] == _i)
-                        _shuffle = false;
+                    if (shuffledCards[_s] == drawn)
+                        unique = false;
             }
-            shuffledCards[_c] = _i;
+            shuffledCards[_c] = drawn;
         }
         spareCards = new UnityScript.Lang.Array();
         tripeakscard[] _cards = (tripeakscard[])UnityEngine.Object.FindObjectsOfType(typeof(tripeakscard));
-        foreach (tripeakscard _Rc in _cards)
-            _Rc.gameObject.GetComponent<tripeakscard>().SetProp(backText, hidden, moveSpeed);
+        foreach (tripeakscard card in _cards)
+            card.gameObject.GetComponent<tripeakscard>().SetProp(backText, hidden, moveSpeed);
 
         // The first N shuffled values go to the N board cards and values N+1..52 form the draw
         // pile, e.g. 28 board cards leave 24 spare cards.
@@ -101,10 +101,10 @@ public class tripeaksgame : MonoBehaviour
     {
         tripeakscard[] _cards = (tripeakscard[])UnityEngine.Object.FindObjectsOfType(typeof(tripeakscard));
         int _c = 0;
-        foreach (tripeakscard _Rc in _cards)
+        foreach (tripeakscard card in _cards)
         {
             _c++;
-            _Rc.gameObject.GetComponent<tripeakscard>().SetCard(shuffledCards[_c]);
+            card.gameObject.GetComponent<tripeakscard>().SetCard(shuffledCards[_c]);
         }
     }
 }
