@@ -22,7 +22,7 @@ public class BestNIKController : MonoBehaviour
 		if(_postScore.bestNIK == string.Empty)
 			textMesh.text = "World Best : wait...";
 		else
-			textMesh.text = ("World Best : ") + (_postScore.bestNIK);
+			textMesh.text = "World Best : " + _postScore.bestNIK;
 	}
 	
 	public postscore _postScore;

@@ -90,10 +90,10 @@ public class tripeakscard : MonoBehaviour
 			mats[1].mainTexture = cardTex;
 		} else if (hidden) {
 			mats[1].mainTexture = hiddenTex;
-			mats[1].color = new Color(1,1,1,1);
+			mats[1].color = Color.white;
 		} else {
 			mats[1].mainTexture = cardTex;
-			mats[1].color = new Color(1,1,1,1);
+			mats[1].color = Color.white;
 		}
 		
 		if (moving) MoveCard(startPosition, endPosition);
