@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>MenuScene and GameScene: jobs 10 to 17, and the rules they rest on.</summary>
+/// <summary>MenuScene and GameScene, and the rules they rest on.</summary>
 public class BallGameTests
 {
     static GameObject Find(string name) => GameObject.Find(name);

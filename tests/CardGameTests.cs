@@ -4,7 +4,7 @@ using Boo.Lang.Runtime;
 using UnityEngine;
 using Xunit;
 
-/// <summary>P_1_scene and MainMenu: jobs 1 to 9, and the rules they rest on.</summary>
+/// <summary>P_1_scene and MainMenu, and the rules they rest on.</summary>
 public class CardGameTests
 {
     static tripeakscard[] Cards => (tripeakscard[])UnityEngine.Object.FindObjectsOfType(typeof(tripeakscard));
