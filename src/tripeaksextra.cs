@@ -183,10 +183,9 @@ public class tripeaksextra : MonoBehaviour
                 // to keep the game going.
                 foreach (tripeakscard card in _cards)
                 {
-                    if (card.gameObject.GetComponent<tripeakscard>().free)
+                    if (card.free)
                     {
-                        int cardValue = card.gameObject.GetComponent<tripeakscard>().cardValue;
-                        if (IsPlayable(spareValue, cardValue)) canPlay = true;
+                        if (IsPlayable(spareValue, card.cardValue)) canPlay = true;
                     }
                 }
 

@@ -77,7 +77,7 @@ public class tripeaksgame : MonoBehaviour
         spareCards = new UnityScript.Lang.Array();
         tripeakscard[] _cards = (tripeakscard[])UnityEngine.Object.FindObjectsOfType(typeof(tripeakscard));
         foreach (tripeakscard card in _cards)
-            card.gameObject.GetComponent<tripeakscard>().SetProp(backText, hidden, moveSpeed);
+            card.SetProp(backText, hidden, moveSpeed);
 
         // The first N shuffled values go to the N board cards and values N+1..52 form the draw
         // pile, e.g. 28 board cards leave 24 spare cards.
@@ -104,7 +104,7 @@ public class tripeaksgame : MonoBehaviour
         foreach (tripeakscard card in _cards)
         {
             _c++;
-            card.gameObject.GetComponent<tripeakscard>().SetCard(shuffledCards[_c]);
+            card.SetCard(shuffledCards[_c]);
         }
     }
 }
