@@ -4,13 +4,17 @@ using UnityEngine;
 public class CameraShake : MonoBehaviour
 {
 	
-	public float maximumMagnitude = 1f;
+	public float maximumMagnitude = 1f
+		;
 	
-	public float baseTranslationFactor = 0.01f;
+	public float baseTranslationFactor = 0.01f
+		;
 	
-	public float baseRotationFactor = 0.01f;
+	public float baseRotationFactor = 0.01f
+		;
 	
-	public float decreaseRate = 1f;
+	public float decreaseRate = 1f
+		;
 		
 	private float currentMagnitude = 0;
 	

@@ -9,7 +9,8 @@ public class UIBallController : MonoBehaviour
 	
 	public Texture[] ballTextures = new Texture[0];
 	
-	public int currentBallCount = 5;
+	public int currentBallCount = 5
+		;
 	
 	public GameObject gameOverMenu = null;
 	

@@ -11,15 +11,19 @@ public class mainmenu : MonoBehaviour
 	
 	public GameObject cardPrefab;
 	
-	public float minTime = 0;
+	public float minTime = 0
+		;
 	
-	public float maxTime = 0;
+	public float maxTime = 0
+		;
 	
 	[HideInInspector]
-	public float counter = 0;
+	public float counter = 0
+		;
 	
 	[HideInInspector]
-	public float tLimit = 0;
+	public float tLimit = 0
+		;
 	
 	public virtual void Start () {
 		tLimit = Random.Range(minTime, maxTime);

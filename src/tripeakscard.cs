@@ -6,10 +6,12 @@ public class tripeakscard : MonoBehaviour
 	[HideInInspector]
 	public bool free = false;
 
-	public int level = 0;
+	public int level = 0
+		;
 		
 	[HideInInspector]
-	public int cardValue = 0;
+	public int cardValue = 0
+		;
 		
 	public UnityScript.Lang.Array names;
 	
@@ -41,9 +43,11 @@ public class tripeakscard : MonoBehaviour
 	public Vector3 endPosition = new Vector3();
 	
 	[HideInInspector]
-	public float counter = 0;
+	public float counter = 0
+		;
 		
-	public float moveSpeed = 0;
+	public float moveSpeed = 0
+		;
 
 	public BBPointController _pointController = null;
 
