@@ -125,9 +125,9 @@ public class tripeaksextra : MonoBehaviour
 
         _pointController.gameOver = true;
 
-        GameObject[] _cards = GameObject.FindGameObjectsWithTag("card");
+        GameObject[] cardObjects = GameObject.FindGameObjectsWithTag("card");
 
-        foreach (GameObject card in _cards)
+        foreach (GameObject card in cardObjects)
             Destroy(card);
         pinUpVincita.SetActiveRecursively(true);
     }
